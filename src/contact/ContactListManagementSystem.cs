@@ -91,7 +91,7 @@ namespace contact
             [STAThread]
             static void Main(string[] args) {
                 string fileName				= "../xml/contact.xml";
-		TextReader tr 					= new StreamReader(fileName);
+		using TextReader tr 				= new StreamReader(fileName);
 		XmlSerializer serializer 	= new XmlSerializer(typeof(addressBook));
 		XmlReaderSettings settings	= new XmlReaderSettings();
 		// Refusing DTDs and clearing the resolver keeps the reader from expanding entities or

@@ -89,6 +89,7 @@ namespace Contact
 				thumb_panel.Children.RemoveAt(thumb_panel.Children.Count - 1);
 			}
 			intro_text();
+			F7.IsEnabled = false;
 		}
 
 		// When "Remove" command is activated
@@ -177,9 +178,9 @@ namespace Contact
 				// Pages fill slots 1 to 9 of newPage, so at most nine pages are built and slot 0
 				// stays empty.
 				int loop = 1;
-				// Printing walks fn, not pic. items_remaining counts down so each page starts
-				// after the last image placed.
-				int items_remaining = fn.Count;
+				// Printing walks pic, so files that failed to load are left out. items_remaining
+				// counts down so each page starts after the last image placed.
+				int items_remaining = pic.Count;
 				do
 				{
 					Console.WriteLine("Page {0}", loop);
@@ -231,13 +232,13 @@ namespace Contact
 					int row = 0;
 					int height_total = 0;
 					int tallest = 0;
-					// Starting at fn.Count - items_remaining continues from where the previous
+					// Starting at pic.Count - items_remaining continues from where the previous
 					// page stopped.
-					for (int n = fn.Count - items_remaining; n < fn.Count; n++)
+					for (int n = pic.Count - items_remaining; n < pic.Count; n++)
 					{
 						// Add Icon
 						Image img = new Image();
-						BitmapImage b = new BitmapImage(new Uri(fn[n]));
+						BitmapImage b = new BitmapImage(new Uri(pic[n].filename));
 						img.Source = b;
 						
 						// We need to calculate the ration of the image, this will calc the height of the grid cell
@@ -365,8 +366,8 @@ namespace Contact
 			{
 				// first check the filename valid
 				String ext = t.Substring(t.Length - 4).ToLower();
-				// just check it ends with jpg or jpeg
-				if (ext.EndsWith(".jpg") || ext.EndsWith("jpeg"))
+				// just check it ends with jpg, jpeg or png
+				if (ext.EndsWith(".jpg") || ext.EndsWith("jpeg") || ext.EndsWith(".png"))
 				{
 					try
 					{
@@ -411,8 +412,8 @@ namespace Contact
 			{
 				// first check the filename valid
 				String ext = t.Substring(t.Length - 4).ToLower();
-				// just check it ends with jpg or jpeg
-				if (ext.EndsWith(".jpg") || ext.EndsWith("jpeg"))
+				// just check it ends with jpg, jpeg or png
+				if (ext.EndsWith(".jpg") || ext.EndsWith("jpeg") || ext.EndsWith(".png"))
 				{
 					try
 					{

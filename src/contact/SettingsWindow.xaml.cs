@@ -12,8 +12,9 @@ namespace Contact
 
         public void accept(object sender, System.Windows.RoutedEventArgs e)
         {
-            // A box that is empty or doesn't parse keeps the parent's current value.
-            if (int.TryParse(Rate.Text, out int value))
+            // A box that is empty or doesn't parse keeps the parent's current value, and so does
+            // zero images per row, which Print can't lay out.
+            if (int.TryParse(Rate.Text, out int value) && value > 0)
                 parent.images_per_row = value;
 
             if (int.TryParse(ImgPadding.Text, out value))
