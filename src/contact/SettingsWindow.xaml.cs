@@ -14,7 +14,7 @@ namespace Contact
         {
             // A box that is empty or doesn't parse keeps the parent's current value, and so does
             // zero images per row, which Print can't lay out.
-            if (int.TryParse(Rate.Text, out int value) && value > 0)
+            if (int.TryParse(ImagesPerRow.Text, out int value) && value > 0)
                 parent.images_per_row = value;
 
             if (int.TryParse(ImgPadding.Text, out value))
@@ -54,7 +54,7 @@ namespace Contact
 			InitializeComponent();
 			this.parent = p;
 			// Boxes start from the parent's current values.
-			Rate.Text = parent.images_per_row.ToString();
+			ImagesPerRow.Text = parent.images_per_row.ToString();
 			ImgPadding.Text = parent.image_padding.ToString();
 		}
 	}
