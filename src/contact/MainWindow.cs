@@ -350,7 +350,6 @@ namespace Contact
         // Rebuild the picture list, then the thumbs
 		private void add_thumbs()
 		{
-			int x = 0;
 			// pic is rebuilt from fn with the same extension filter that refresh_thumbs uses. If
 			// the two filters differ, thumbnail indexes point at the wrong entry.
 			pic.Clear();
@@ -381,7 +380,6 @@ namespace Contact
 						item.width = b.PixelWidth;
 						item.height = b.PixelHeight;
 						pic.Add(item);
-						x++;
 					}
 					catch (Exception exe)
 					{
